@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Pop-up message singleton. Show only plays the scale tween; the slide and the hide run when
-/// Nextplay and LastPlay are called.
+/// Pop-up message singleton. Show plays the scale tween; when it ends Nextplay slides the message,
+/// and when the slide ends LastPlay hides it.
 /// </summary>
 public class MessengeTips : MonoBehaviour
 {
@@ -39,6 +39,8 @@ public class MessengeTips : MonoBehaviour
         }
         // Kept so Wait can put the label back after the position tween has moved it.
         startpos = tipstweenposition.transform.localPosition;
+        EventDelegate.Set(frametweenscale.onFinished, Nextplay);
+        EventDelegate.Set(tipstweenposition.onFinished, LastPlay);
     }
 
 

@@ -510,12 +510,12 @@ public class X_GameData
                     X_GameManager.Instance.updateAchieve(X_GameConfigs.MissionType.UnlockLevel3, 1);
                     break;
                 case 3:
-                    X_GameManager.Instance.updateTask(X_GameConfigs.MissionType.UnlockLevel3, 1);
-                    X_GameManager.Instance.updateAchieve(X_GameConfigs.MissionType.UnlockLevel2, 1);
-                    break;
-                case 4:
                     X_GameManager.Instance.updateTask(X_GameConfigs.MissionType.UnlockLevel4, 1);
                     X_GameManager.Instance.updateAchieve(X_GameConfigs.MissionType.UnlockLevel4, 1);
+                    break;
+                case 4:
+                    X_GameManager.Instance.updateTask(X_GameConfigs.MissionType.UnlockLevel5, 1);
+                    X_GameManager.Instance.updateAchieve(X_GameConfigs.MissionType.UnlockLevel5, 1);
                     break;
             }
         }

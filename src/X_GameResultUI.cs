@@ -54,6 +54,11 @@ public class X_GameResultUI : UIState
 	public GameObject usedTimeTotal;
 	public GameObject betResultNum;
 	public GameObject rewardNum;
+	void Awake()
+	{
+		foreach(GameObject btn in new GameObject[] { BtnRestart, BtnShare, BtnRate, BtnScoreNext, BtnShareVideo, BtnRepair, BtnRepaireNext, BtnVideo })
+			UIEventListener.Get(btn).onClick = ButtonsOnClick;
+	}
 	void Update()
 	{
 		UpdateRepaireState();

@@ -22,19 +22,19 @@ public class X_MissionItem : MonoBehaviour {
 	/// row.
 	/// </summary>
 	public void OnGetReward(GameObject btn){
-		// A VIP level below 0 gives no bonus. Achievements use achievementReward and daily tasks
-		// use taskReward.
+		// VIP level 0 gives no bonus; level n reads vipset[n - 1]. Achievements use
+		// achievementReward and daily tasks use taskReward.
 		float VIpeffect=0; 
-		if(X_GameData.Viplv >= 0)
+		if(X_GameData.Viplv > 0)
 		{
-			VIpeffect = X_GameManager.Instance.vipset[(int)X_GameData.Viplv].achievementReward;
+			VIpeffect = X_GameManager.Instance.vipset[(int)X_GameData.Viplv - 1].achievementReward;
 		}
 		X_GameConfigs.MissionSet config = X_GameConfigs.instance.achievements [itemId];
-		if(type == X_UIMission.ContentType.Daily)
+		if(type == X_UIMission.ContentType.Task)
 		{
 			config=X_GameConfigs.instance.dailyTasks[itemId];
-			if(X_GameData.Viplv >= 0)
-				VIpeffect = X_GameManager.Instance.vipset[(int)X_GameData.Viplv].taskReward;
+			if(X_GameData.Viplv > 0)
+				VIpeffect = X_GameManager.Instance.vipset[(int)X_GameData.Viplv - 1].taskReward;
 		}
 
 		if (config.reward.priceType == X_GameConfigs.PriceType.Gold) {
@@ -55,15 +55,15 @@ public class X_MissionItem : MonoBehaviour {
 		itemIdex = index;
 		type = _type;
 		float VIpeffect=0;
-		if(X_GameData.Viplv >= 0)
+		if(X_GameData.Viplv > 0)
 		{
-			VIpeffect = X_GameManager.Instance.vipset[(int)X_GameData.Viplv].achievementReward;
+			VIpeffect = X_GameManager.Instance.vipset[(int)X_GameData.Viplv - 1].achievementReward;
 		}
 		X_GameConfigs.MissionSet config = X_GameConfigs.instance.achievements [id];
-		if (type == X_UIMission.ContentType.Daily) {
+		if (type == X_UIMission.ContentType.Task) {
 			config = X_GameConfigs.instance.dailyTasks [id] ;
-			if(X_GameData.Viplv >= 0)
-				VIpeffect = X_GameManager.Instance.vipset[(int)X_GameData.Viplv].taskReward;
+			if(X_GameData.Viplv > 0)
+				VIpeffect = X_GameManager.Instance.vipset[(int)X_GameData.Viplv - 1].taskReward;
 		}
 
 		X_GameConfigs.MissionType config_type = config.type;

@@ -155,6 +155,7 @@ public class X_SelectChanllengeMode : UIBaseWindow
     public override void ShowWindow()
     {
         NGUITools.SetActive(gameObject, true);
+        CheckUnlockState();
         updateShow();
         PlayTweenAni();
         IsLock = true;

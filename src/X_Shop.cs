@@ -3,7 +3,11 @@ using UnityEngine;
 public class X_Shop : UIBaseWindow
 {
 
-    public string[] PayId;
+    public string[] PayId = {
+        TelnebexSdkConsts.IAB_GOLD_0_DOT_99, TelnebexSdkConsts.IAB_GOLD_2_DOT_99, TelnebexSdkConsts.IAB_GOLD_4_DOT_99,
+        TelnebexSdkConsts.IAB_GOLD_9_DOT_99, TelnebexSdkConsts.IAB_GOLD_1_DOT_99, TelnebexSdkConsts.IAB_GOLD_29_DOT_99,
+        TelnebexSdkConsts.IAB_GIFT_2_DOT_99, TelnebexSdkConsts.IAB_GIFT_4_DOT_99, TelnebexSdkConsts.IAB_GIFT_9_DOT_99,
+        TelnebexSdkConsts.IAB_GIFT_19_DOT_99, TelnebexSdkConsts.IAB_GIFT_29_DOT_99 };
 
     public GameObject Toggle_gold;
     public GameObject Toggle_vip;
@@ -237,6 +241,7 @@ public class X_Shop : UIBaseWindow
             {
                 TelnebexSdkFacade.SendAnalytics("click", "buyVip_" + ViplV);
                 X_GameData.PlayerDiamod -= X_GameManager.Instance.vipset[ViplV].price;
+                X_GameData.SaveDiamond(X_GameData.PlayerDiamod);
                 X_GameData.SaveData();
                 ViplV++;
                 X_GameData.SaveAndupdateVipLevel(ViplV);

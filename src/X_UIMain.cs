@@ -17,6 +17,13 @@ public class X_UIMain : UIBaseWindow {
 	private float starttime=0;
 	private bool CanPlayAnimation=false;
 	private int dotIndex=0;
+	public override void initWindowAwake ()
+	{
+		base.initWindowAwake ();
+		foreach (GameObject btn in new GameObject[] { BtnPlay, BtnSetting, BtnYoutube, BtnMinigame, BtnShare, BtnRate, BtnLead, BtnAch, BtnReplay })
+			AddBtnDelegateEvent (btn, Event_Button);
+	}
+
 	public override void InitWindowData ()
 	{
 		base.InitWindowData ();

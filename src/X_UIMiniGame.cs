@@ -107,6 +107,12 @@ public class X_UIMiniGame : UIBaseWindow {
 		
 	}
 
+	// The window's buttons take no click while the wheel turns.
+	void ButtonState(bool state){
+		BtnClose.GetComponent<UIButton>().isEnabled=state;
+		BtnSpin.GetComponent<UIButton>().isEnabled=state;
+	}
+
 	public void SpinProcessOver(int rewardIndex){
 		// rewardIndex must be a valid index into the configured reward items.
 		X_RewardItem item=X_SpinWheelConfigs.Instance.rewarItem[rewardIndex];

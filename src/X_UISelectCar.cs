@@ -92,6 +92,28 @@ public class X_UISelectCar : UIBaseWindow
         this.windowData.uiwindowcollidermode = UIResourceDefine.UIWindowColliderMode.None;
     }
 
+    public override void initWindowAwake()
+    {
+        base.initWindowAwake();
+        foreach (GameObject btn in new GameObject[] { BtnNext, BtnColor, BtnUpgrade, BtnMaintaining, BtnVip, BtnFreeGift, BtnPhoto, BtnPainting, BtnFullUpgrade })
+            AddBtnDelegateEvent(btn, Event_Click);
+        foreach (GameObject btn in BtnColorSelect)
+            AddBtnDelegateEvent(btn, Event_Click);
+        foreach (GameObject btn in BtnUpgradeItem)
+            AddBtnDelegateEvent(btn, Event_Click);
+        AddBtnDelegateEvent(BtnLeft, LeftAndRightClick);
+        AddBtnDelegateEvent(BtnRight, LeftAndRightClick);
+        AddBtnDelegateEvent(BtnUnlock, UnlockCarClick);
+        AddBtnDelegateEvent(BtnRepair, RepairModulesClick);
+        AddBtnDelegateEvent(BtnFixrightnow, RepairModulesClick);
+    }
+
+    void Update()
+    {
+        CheckRepairTime();
+        UpdateRepaireState();
+    }
+
     void OnEnable()
     {
         // The model and colour are taken from the static selectCarIndex and selectCarColorIndex,
@@ -331,7 +353,7 @@ public class X_UISelectCar : UIBaseWindow
             }
             else
             {
-                base.GGGGGShow("CASH/GEMS SHORTAGE!!!");
+                GGGGGShow("CASH/GEMS SHORTAGE!!!");
             }
         }
 
@@ -388,7 +410,7 @@ public class X_UISelectCar : UIBaseWindow
                 }
                 else
                 {
-                    base.GGGGGShow("CASH/GEMS SHORTAGE!!!");
+                    GGGGGShow("CASH/GEMS SHORTAGE!!!");
                 }
             }
         }
@@ -411,7 +433,7 @@ public class X_UISelectCar : UIBaseWindow
             }
             else
             {
-                base.GGGGGShow("CASH/GEMS SHORTAGE!!!");
+                GGGGGShow("CASH/GEMS SHORTAGE!!!");
             }
         }
         if (btn == this.BtnFixrightnow)
@@ -746,7 +768,7 @@ public class X_UISelectCar : UIBaseWindow
             }
             else
             {
-                base.GGGGGShow("CASH/GEMS SHORTAGE!!!");
+                GGGGGShow("CASH/GEMS SHORTAGE!!!");
             }
         }
         if (btn == BtnFixrightnow)  
@@ -764,7 +786,7 @@ public class X_UISelectCar : UIBaseWindow
             }
             else
             {
-                base.GGGGGShow("CASH/GEMS SHORTAGE!!!");
+                GGGGGShow("CASH/GEMS SHORTAGE!!!");
             }
         }
     }
@@ -831,7 +853,7 @@ public class X_UISelectCar : UIBaseWindow
             }
             else
             {
-                base.GGGGGShow("CASH/GEMS SHORTAGE!!!");
+                GGGGGShow("CASH/GEMS SHORTAGE!!!");
             }
         }
     }

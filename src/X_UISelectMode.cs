@@ -97,7 +97,7 @@ public class X_UISelectMode : UIBaseWindow
 					return;
 				}
 			}
-			else if(curMatch.needCarRange > 0)
+			else if(curMatch.needCarRange != X_GameConfigs.CarRange.None)
 			{
 				// A negative result means the player owns no car in the required range.
 				if(X_CarData.GetBestIndexFromRange(curMatch.needCarRange) < 0)
@@ -250,7 +250,7 @@ public class X_UISelectMode : UIBaseWindow
 		{
 			RequireCar.text = X_GameConfigs.GetCarNameByindex(curMatch.needCarIdx);
 		}
-		else if(curMatch.needCarRange != 0)
+		else if(curMatch.needCarRange != X_GameConfigs.CarRange.None)
 		{
 			RequireCar.text = "Only '"+curMatch.needCarRange.ToString() +"' Level Car";
 		}

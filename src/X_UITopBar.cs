@@ -80,6 +80,13 @@ public class X_UITopBar : UIBaseWindow {
 		}
 	}
 
+	public override void initWindowAwake()
+	{
+		base.initWindowAwake();
+		foreach (GameObject btn in new GameObject[] { BtnBack, BtnTask, BtnShop, BtnCoinPlus, BtnDiamondPlus, BtnPlayerInfo })
+			AddBtnDelegateEvent(btn, Event_Setting);
+	}
+
 	public override void InitWindowData()
 	{
 		base.InitWindowData();
@@ -89,6 +96,7 @@ public class X_UITopBar : UIBaseWindow {
 	public override void ShowWindow()
 	{
 		gameObject.SetActive(true);
+		Init();
 	}
 
 	public static X_UITopBar Instance{
