@@ -36,7 +36,7 @@ public class X_UISelectCar : UIBaseWindow
     public UILabel[] Value;
     public UISprite UnlockCarTypeSprite;
     public UILabel UnlockCarPrice;
-    private float[] preValue;                           //上一次的属性状态（状态表现）
+    private float[] preValue = new float[4];            //上一次的属性状态（状态表现）
     private float processtime;
     private GameObject[] AllCars;                       //所有的复制车物体
     private TweenPosition[] tweenposition;              //界面动画
@@ -490,7 +490,6 @@ public class X_UISelectCar : UIBaseWindow
                 Value[i].text = value + " Ss";
             }
             Process[i].fillAmount = currentValue;
-            // preValue must already be allocated with at least four entries before this runs.
             this.preValue[i] = currentValue;
         }
     }
