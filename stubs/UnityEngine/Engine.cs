@@ -42,10 +42,10 @@ namespace UnityEngine
             Sync(root);
         }
 
-        /// <summary>Throws the whole world away, without messages, and forgets the loaded PlayerPrefs.</summary>
+        /// <summary>Closes the world as a player closing the game does, and forgets the PlayerPrefs not saved.</summary>
         public static void Reset()
         {
-            foreach (GameObject root in roots.ToArray()) MarkDestroyed(root.transform);
+            foreach (GameObject root in roots.ToArray()) DestroyNow(root);
             roots.Clear(); routines.Clear(); doomed.Clear(); GuiLabels.Clear();
             pendingLevel = null; QuitRequested = false;
             Time.Reset();
