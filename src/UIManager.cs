@@ -60,9 +60,16 @@ public class UIManager : MonoBehaviour
 			int at = backSequence.FindIndex(step => step.hideTargetWindow == window);
 			if (at >= 0)
 			{
-				// Going to a window already on the way back drops the steps taken after it.
+				// Going to a window already on the way back goes back to it, with what was shown
+				// beside it then, and drops the steps taken after it.
+				List<UIResourceDefine.WindowID> then = at + 1 < backSequence.Count ? backSequence[at + 1].backShowTargets : new List<UIResourceDefine.WindowID>();
 				backSequence.RemoveRange(at + 1, backSequence.Count - at - 1);
 				HideOthers(window);
+				foreach (UIResourceDefine.WindowID beside in then)
+				{
+					if (allWindows[beside] != window)
+						Show(allWindows[beside]);
+				}
 			}
 			else if (window.windowData.uiwindowshowmode == UIResourceDefine.UIWindowShowMode.HideOther)
 			{
