@@ -184,7 +184,7 @@ public class MenuJobTests : Play
     [Fact]
     public void BigLevels_UnlockByStarsOrWithGems()
     {
-        for (int i = 0; i < 7; i++) X_GameData.SaveLevelStarSum(i, 3);
+        EarnStars(0, 7);
         OpenGarage();
         Do("click BtnNext");
         Assert.Equal("21/30", Label("StarState/0"));
@@ -206,11 +206,8 @@ public class MenuJobTests : Play
     [Fact]
     public void MatchList_ShowsLocksAndRequirementsAndRacesWithAFittingCar()
     {
-        for (int i = 0; i < 6; i++) X_GameData.SaveLevelStarSum(10 + i, 3);
-        X_GameData.ReadAllStarCount();
-        OpenGarage();
-        Do("click BtnNext");
-        Do("click BtnSelectMode/0");
+        EarnStars(10, 6);
+        OpenMatchList();
         Assert.Equal("High Altitude", Label("UIMatchItem/UnlockParent/FieldName"));
         Assert.Equal("ELIMINATION", Label("UIMatchItem#1/UnlockParent/MatchType"));
         Assert.Equal("Any Car", Label("RequireCar"));

@@ -58,6 +58,28 @@ public abstract class Play : IDisposable
         Do("wait 0.5");
     }
 
+    /// <summary>From the garage to the first big level's match list.</summary>
+    protected void OpenMatchList()
+    {
+        OpenGarage();
+        Do("click BtnNext");
+        Do("click BtnSelectMode/0");
+    }
+
+    /// <summary>Racing on the first match loads its scene.</summary>
+    protected void StartRace()
+    {
+        OpenMatchList();
+        Assert.Contains("scene: Track_1", Do("click BtnRacing"));
+    }
+
+    /// <summary>Three stars on each of these matches, counted as a start would.</summary>
+    protected static void EarnStars(int firstMatch, int matches)
+    {
+        for (int i = firstMatch; i < firstMatch + matches; i++) X_GameData.SaveLevelStarSum(i, 3);
+        X_GameData.ReadAllStarCount();
+    }
+
     protected static void Money(int coins, int gems)
     {
         X_GameData.SaveCoins(coins);

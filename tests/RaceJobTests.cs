@@ -4,15 +4,6 @@ using Xunit;
 /// <summary>One test a job of the race scene, and the jobs outside the scenes.</summary>
 public class RaceJobTests : Play
 {
-    // Racing on the first match from the garage loads its scene.
-    void StartRace()
-    {
-        OpenGarage();
-        Do("click BtnNext");
-        Do("click BtnSelectMode/0");
-        Assert.Contains("scene: Track_1", Do("click BtnRacing"));
-    }
-
     [Fact]
     public void Tutorial_StepsThroughByTouchThenShowsTheRaceUiAndIsSavedAsDone()
     {

@@ -168,11 +168,8 @@ public class WindowRules : Play
     [Fact]
     public void AWindowThatAskedNotToComeBackIsSkippedOnReturn()
     {
-        for (int i = 0; i < 6; i++) X_GameData.SaveLevelStarSum(10 + i, 3);
-        X_GameData.ReadAllStarCount();
-        OpenGarage();
-        Do("click BtnNext");
-        Do("click BtnSelectMode/0");
+        EarnStars(10, 6);
+        OpenMatchList();
         Do("click UIMatchItem#9");
         Do("click BtnRacing");
         Assert.True(Shown("MainUI/TopBar"));
@@ -251,12 +248,9 @@ public class MoneyRules : Play
     [Fact]
     public void AClassRequirementRacesWithTheBestOwnedCarOfTheClass()
     {
-        for (int i = 0; i < 3; i++) X_GameData.SaveLevelStarSum(10 + i, 3);
-        X_GameData.ReadAllStarCount();
+        EarnStars(10, 3);
         X_GameData.SaveIsCarBuy(5, true);
-        OpenGarage();
-        Do("click BtnNext");
-        Do("click BtnSelectMode/0");
+        OpenMatchList();
         Do("click UIMatchItem#4");
         Assert.Contains("scene: Track_5", Do("click BtnRacing"));
         Assert.Equal(5, GameManager.currentCarType);
@@ -278,10 +272,7 @@ public class MoneyRules : Play
     public void ARaceSlowerThanTheOneStarTimeEarnsNoStar()
     {
         X_GameData.SaveTutorial(0, true);
-        OpenGarage();
-        Do("click BtnNext");
-        Do("click BtnSelectMode/0");
-        Do("click BtnRacing");
+        StartRace();
         Do("finish 6 181 0 0 0 0 0 0");
         Assert.False(Shown("Stars/0"));
         Assert.Equal(0, X_GameData.LevelStarNum[0]);
