@@ -182,6 +182,8 @@ public static class GameHost
             window.windowID = id;
             window.gameObject.SetActive(false);
             window.transform.SetParent(ui.transform);
+            if (window is X_UIMiniGame)
+                new GameObject("Wheel").AddComponent<X_SpinWheel>().transform.SetParent(window.transform);
             if (window is X_UITopBar)
             {
                 links["X_UIInfoDetail.Topbar"] = window;
@@ -194,7 +196,6 @@ public static class GameHost
         var menu = new GameObject("MainMenuManager");
         menu.AddComponent<MainMenuManager>().MenuTotal = new GameObject[5];
         GameObject wheel = Build(typeof(X_SpinWheelConfigs), "SpinWheel").gameObject;
-        wheel.AddComponent<X_SpinWheel>();
         foreach (GameObject root in new[] { Build(typeof(X_GameConfigs), "GameConfigs").gameObject, new GameObject("TimeManger"),
             Build(typeof(MessengeTips), "MessengeTips").gameObject, Build(typeof(X_GameManager), "GameManager").gameObject,
             stage, platform, wheel, menu })

@@ -25,7 +25,7 @@ public class VipSet
 /// </summary>
 public class X_GameManager : MonoBehaviour
 {
-	public const int DayTaskCount = 3;
+	private const int DayTaskCount = 3;
 
 	public VipSet[] vipset;
 	/// <summary>

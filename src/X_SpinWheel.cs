@@ -39,8 +39,8 @@ namespace GameSlyce
 	}
 
 	/// <summary>
-	/// Turns the wheel to a slice picked at random, slowing to a stop, then hands the slice to the
-	/// mini game window.
+	/// The wheel in the mini game window: turns to a slice picked at random, slowing to a stop, then
+	/// hands the slice to the window. It stands still while the window is closed.
 	/// </summary>
 	public class X_SpinWheel : MonoBehaviour
 	{
@@ -83,9 +83,7 @@ namespace GameSlyce
 				return;
 			int index = rewardIndex;
 			rewardIndex = -1;
-			X_UIMiniGame window = FindObjectOfType<X_UIMiniGame>();
-			if (window != null)
-				window.SpinProcessOver(index);
+			FindObjectOfType<X_UIMiniGame>().SpinProcessOver(index);
 		}
 	}
 }
