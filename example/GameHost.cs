@@ -62,6 +62,8 @@ public static class GameHost
     static readonly Dictionary<string, string> placement = new Dictionary<string, string>
     {
         { "MessengeTips.TipsDes", "TipsObj" }, { "MessengeTips.frametweenscale", "TipsObj" }, { "MessengeTips.tipstweenposition", "TipsObj" },
+        { "UpgradeItem.FullCurrentValue", "BottomFullparent" }, { "UpgradeItem.CurrentValue", "BottomNoneparent" },
+        { "UpgradeItem.NextValue", "BottomNoneparent" }, { "UpgradeItem.UpgradePrice", "BottomNoneparent" },
         { "UIMatchItem.FieldName", "UnlockParent" }, { "UIMatchItem.MatchType", "UnlockParent" }, { "UIMatchItem.star", "UnlockParent" },
         { "X_UISelectCar.LockParent", "ParentParts/0" }, { "X_UISelectCar.UnLockParent", "ParentParts/0" }, { "X_UISelectCar.BtnNext", "ParentParts/0" },
         { "X_UISelectCar.BtnLeft", "ParentParts/0" }, { "X_UISelectCar.BtnRight", "ParentParts/0" },
@@ -257,7 +259,8 @@ public static class GameHost
             object value = links.TryGetValue(key, out object link) ? link : Make(f.FieldType, f.Name, owner.transform, key);
             if (value != null) f.SetValue(owner, value);
         }
-        foreach (FieldInfo f in fields)
+        // A parent goes into place before the fields that go under it.
+        foreach (FieldInfo f in fields.OrderBy(f => placement.TryGetValue(type.Name + "." + f.Name, out string p) ? p.Split('/').Length : 0))
         {
             if (placement.TryGetValue(type.Name + "." + f.Name, out string path))
                 owner.transform.Find(f.Name).SetParent(owner.transform.Find(path));
@@ -387,6 +390,8 @@ public static class GameHost
                 raceLogic.UseNitroTimes = (int)Number(6);
                 raceLogic.SafeDriveTimes = (int)Number(7);
                 X_GameData.SaveCarDamageLevel(GameManager.currentCarType, (int)Number(8));
+                X_GameData.UpdateCoin(raceLogic.gamecoin);
+                X_GameData.SaveScore(raceLogic.gameScore);
                 resultWindow.gameObject.SetActive(true);
                 resultWindow.initFinishResult();
                 break;

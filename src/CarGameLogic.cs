@@ -19,7 +19,7 @@ public class CarGameLogic : MonoBehaviour
 	public int UseNitroTimes;
 	public int SafeDriveTimes;
 
-	void Start()
+	void Awake()
 	{
 		startTime = Time.time;
 	}

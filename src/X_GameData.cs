@@ -681,14 +681,12 @@ public class X_GameData
     }
     public static void SaveScore(int addScore)
     {
-        // The stored score accumulates, and missions receive the new total rather than the
-        // increment.
         int preScore = ReadScore();
         PlayerPrefs.SetInt(X_SCORE, preScore + addScore);
 
         //任务，考查收集的总积分
-        X_GameManager.Instance.updateTask(X_GameConfigs.MissionType.Score, preScore + addScore);
-        X_GameManager.Instance.updateAchieve(X_GameConfigs.MissionType.Score, preScore + addScore);
+        X_GameManager.Instance.updateTask(X_GameConfigs.MissionType.Score, addScore);
+        X_GameManager.Instance.updateAchieve(X_GameConfigs.MissionType.Score, addScore);
     }
 
     public static void UpdateCoin(int addCoin)

@@ -62,6 +62,7 @@ public class X_GameManager : MonoBehaviour
 		_instance = this;
 		DontDestroyOnLoad(this);
 		X_GameData.InitData();
+		X_UISelectCar.selectCarIndex = X_GameData.CurrentPlayerCar;
 		X_CarData.Init();
 		LoadDayTasks();
 		checkMissionProgress();

@@ -298,9 +298,7 @@ public class X_Tutorial : MonoBehaviour {
 						LeftObjAni.SetActive(false);
 						if (!StateTranslateOver)
 							break;
-						// Unlike the mouse path, touch skips Acc and Brake and ends the tutorial
-						// directly.
-						StartCoroutine(SetCurrentState(TutorialState.Over,3f));
+						StartCoroutine(SetCurrentState(TutorialState.Acc,3f));
 					}
 				}
 				break;

@@ -38,9 +38,8 @@ public class X_UIMain : UIBaseWindow {
 	}
 
 	void UpdateWindow(){
-		// Both branches hide the YouTube button, so it is never shown here.
 		if (X_GameData.ReadIsShare (2)) BtnYoutube.SetActive(false);
-		else BtnYoutube.SetActive(false);
+		else BtnYoutube.SetActive(true);
 	}
 	void Start(){
 		// Start enables everything at once, so the waiting state is entered only if

@@ -220,6 +220,7 @@ public class X_UISelectMode : UIBaseWindow
 		curItem = temp;
 		MatchIndex = temp.index;
 		GameManager.CruSubLv = MatchIndex;
+		X_GameData.SaveBigLevelLastSelectsub(GameManager.CurBigLv, MatchIndex);
 		curMatch = X_GameConfigs.instance.matchLevels[GameManager.CurBigLv].matches[MatchIndex];
 		foreach(UIMatchItem item in MatchList)
 		{

@@ -32,10 +32,10 @@ public class MenuJobTests : Play
         Assert.Contains("TelnebexSdk: CaptureScreen", Do("click BtnShare"));
         Do("wait 0.1");
         Assert.True(Shown("MainMenu/BtnPlay"));
-        // The YouTube button stays hidden; the SDK's answer to a like pays.
-        TelnebexSdkFacade.like("youtube");
+        Assert.Contains("TelnebexSdk: like youtube", Do("click BtnYoutube"));
         Assert.Equal(2000, X_GameData.PlayerCoins);
         Assert.True(X_GameData.ReadIsShare(2));
+        Assert.False(Shown("BtnYoutube"));
         Do("click BtnSetting");
         Assert.True(Shown("MainUI/Setting"));
         Do("click Setting/BtnClose");
@@ -79,8 +79,10 @@ public class MenuJobTests : Play
     public void Garage_UnlocksCarsWithCoinsOrGemsAtTheVipPriceAndSendsGiftCarsToTheGift()
     {
         OpenGarage();
+        Assert.False(Shown("BtnUnlock"));
         Do("click BtnRight");
-        Assert.Contains("gui: CASH/GEMS SHORTAGE!!!", Do("click BtnUnlock"));
+        Assert.False(Shown("BtnColor"));
+        Assert.Contains("gui: CASH/GEMS SHORTAGE!!!", Do("click LockParent/BtnUnlock"));
         Assert.False(X_GameData.isCarUnlocked[1]);
         Money(2000, 300);
         X_GameData.SaveAndupdateVipLevel(1);
@@ -131,12 +133,12 @@ public class MenuJobTests : Play
         Money(10000, 50);
         OpenGarage();
         Do("click BtnUpgrade");
-        Assert.Equal("300", Label("Items/0/UpgradePrice"));
+        Assert.Equal("300", Label("Items/0/BottomNoneparent/UpgradePrice"));
         Do("click BtnUpgradeItem/0");
         Assert.Equal(1, X_GameData.CarAttributeLevel[0, 0]);
         Assert.Equal(9700, X_GameData.PlayerCoins);
         Assert.Equal("LV 2", Label("Items/0/level"));
-        Assert.Equal("600", Label("Items/0/UpgradePrice"));
+        Assert.Equal("600", Label("Items/0/BottomNoneparent/UpgradePrice"));
         Do("click BtnFullUpgrade");
         Assert.Equal(4700, X_GameData.PlayerCoins);
         Assert.All(Enumerable.Range(0, 4), i => Assert.Equal(4, X_GameData.CarAttributeLevel[0, i]));
@@ -222,7 +224,7 @@ public class MenuJobTests : Play
         X_GameData.SaveIsCarBuy(3, true);
         Do("click BtnNext");
         Do("click BtnSelectMode/0");
-        Do("click UIMatchItem#9");
+        Assert.Equal("Hornet", Label("RequireCar"));
         Assert.Contains("scene: Track_5", Do("click BtnRacing"));
         Assert.Equal(3, X_GameData.ReadCurrentPlayerCar());
         Assert.Equal(9, GameManager.CurMatch.Index);
@@ -450,12 +452,18 @@ public class MenuJobTests : Play
     public void Progress_IsSavedAndReadBackAtTheNextStart()
     {
         Money(1000, 60);
+        X_GameData.SaveIsCarBuy(1, true);
         OpenGarage();
+        Do("click BtnRight");
         Do("click BtnShop");
         Do("click DiamondToCoinBtn/0");
         X_GameData.PlayerCoins = 0;
+        X_UISelectCar.selectCarIndex = 0;
         GameHost.Start(dataPath);
         Assert.Equal(3500, X_GameData.PlayerCoins);
         Assert.Equal(55, X_GameData.PlayerDiamod);
+        OpenGarage();
+        Assert.Equal("2/29", Label("CurrenSelectOrder"));
+        Assert.Equal(1, X_GameData.CurrentPlayerCar);
     }
 }

@@ -26,6 +26,11 @@ public class RaceJobTests : Play
         Do("touch 1000 300 100 300");
         Do("touch 1000 300 100 300");
         Do("wait 3.5");
+        Assert.Equal("Slider up to accelerate", Label("acc_text"));
+        Assert.False(Shown("UserControlInput/GameRunUI"));
+        UILabel brake = GameHost.Find("brake_text").GetComponent<UILabel>();
+        Do("wait 2");
+        Assert.Equal("Slider down to brake or backward", brake.text);
         Assert.True(Shown("UserControlInput/GameRunUI"));
         Assert.False(Shown("Tutorial"));
         Assert.True(X_GameData.ReadTutorial(0));
@@ -68,9 +73,10 @@ public class RaceJobTests : Play
         StartRace();
         Do("finish 2 130 250 800 3 2 5 30");
         Assert.Equal("2", Label("Rank"));
-        Assert.Equal("00:02:09", Label("Usetime"));
+        Assert.Equal("00:02:10", Label("Usetime"));
         Assert.Equal("250", Label("CoinReward"));
         Assert.Equal("800", Label("Score"));
+        Assert.Equal("1250", Label("CoinsLabel"));
         Assert.Equal("45", Label("ExtraBonus_fly"));
         Assert.Equal("60", Label("ExtraBonus_nitroPerfect"));
         Assert.Equal("37", Label("ExtraBonus_safedrive"));
@@ -80,7 +86,7 @@ public class RaceJobTests : Play
 
         Assert.Equal("00:00:54", Label("RepaireTimelabel"));
         Do("click ResultUI/BtnRepair");
-        Assert.Equal(700, X_GameData.PlayerCoins);
+        Assert.Equal(950, X_GameData.PlayerCoins);
         Assert.True(X_GameData.CarRepairedState[0]);
         Do("click ResultUI/BtnRepair");
         Assert.Equal(3, X_GameData.PlayerDiamod);
@@ -96,6 +102,7 @@ public class RaceJobTests : Play
         Assert.Contains("scene: Track_1", Do("click BtnRestart"));
         Do("finish 1 170 100 100 0 0 0 0");
         Assert.Equal(2, X_GameData.LevelStarNum[0]);
+        Assert.Equal(900, X_GameData.getMissionProgress(X_GameConfigs.MissionType.Score, X_UIMission.ContentType.Achieve, 18));
         Assert.False(Shown("Stars/1"));
         Assert.Contains("scene: X_MainMenu", Do("click BtnScoreNext"));
     }

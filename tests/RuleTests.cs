@@ -202,7 +202,7 @@ public class MoneyRules : Play
         Money(200, 0);
         OpenGarage();
         Do("click BtnUpgrade");
-        Assert.Equal("270", Label("Items/0/UpgradePrice"));
+        Assert.Equal("270", Label("Items/0/BottomNoneparent/UpgradePrice"));
         Assert.Contains("gui: CASH/GEMS SHORTAGE!!!", Do("click BtnUpgradeItem/0"));
         Assert.Equal(0, X_GameData.CarAttributeLevel[0, 0]);
         Assert.Equal(200, X_GameData.PlayerCoins);

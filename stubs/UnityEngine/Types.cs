@@ -141,7 +141,9 @@ namespace UnityEngine
 
     public class Time
     {
-        public static float time { get; private set; }
+        // Kept in a double, so that a float's rounding does not add up frame by frame.
+        static double clock;
+        public static float time { get { return (float)clock; } }
         public static float deltaTime { get; private set; }
         public static float timeScale { get; set; } = 1;
         public static float realtimeSinceStartup { get; private set; }
@@ -152,12 +154,13 @@ namespace UnityEngine
             unscaledDeltaTime = seconds;
             realtimeSinceStartup += seconds;
             deltaTime = seconds * timeScale;
-            time += deltaTime;
+            clock += deltaTime;
         }
 
         internal static void Reset()
         {
-            time = deltaTime = realtimeSinceStartup = unscaledDeltaTime = 0;
+            clock = 0;
+            deltaTime = realtimeSinceStartup = unscaledDeltaTime = 0;
             timeScale = 1;
         }
     }
