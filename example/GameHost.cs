@@ -25,7 +25,7 @@ public static class GameHost
         { "X_Shop.DiamondToCoinBtn", 2 }, { "X_Shop.DiamondToCoinPriceShow", 2 }, { "X_Shop.DiamondToCoinNumShow", 2 },
         { "X_Shop.CashToDiamondBtn", 6 }, { "X_Shop.CashToDiamondPriceShow", 6 }, { "X_Shop.CashToDiamondNumShow", 6 },
         { "X_Shop.GiftBtn", 5 }, { "X_Shop.GiftPrice_label", 5 }, { "X_Shop.GiftRewardPart_label", 5 }, { "X_Shop.ContentVipAttribute", 8 },
-        { "X_SevenDayGift", 7 }, { "X_SelectChanllengeMode", X_GameData.bigLv }, { "X_UIMain", 3 }, { "X_UISetting", 3 },
+        { "X_SevenDayGift", 7 }, { "X_SelectChanllengeMode", X_GameData.bigLv }, { "X_UIMain", 3 }, { "X_UISetting", 4 },
         { "X_GamePauseUI.AllBtns", 3 }, { "X_GamePauseUI.AllSlider", 4 }, { "X_GameResultUI.allButtons", 2 }, { "X_GameResultUI.Stars", 3 },
         { "UIMatchItem", 3 },
     };

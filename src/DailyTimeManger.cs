@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Scene-persistent singleton for the daily bonus; a second copy destroys itself in Awake.
@@ -70,10 +71,10 @@ public class DailyTimeManger : MonoBehaviour
 
     public DateTime GetLastDateTime()
     {
-        // The time is written with ToString and read with Parse under the current culture. With no
+        // The time is written with ToString and read with Parse in the invariant culture. With no
         // stored value it falls back to two days before today's UTC midnight, so a first run can
         // show the bonus.
-        return DateTime.Parse(PlayerPrefs.GetString("LastReceiveTime", InitDateTime().ToString()));
+        return DateTime.Parse(PlayerPrefs.GetString("LastReceiveTime", InitDateTime().ToString(CultureInfo.InvariantCulture)), CultureInfo.InvariantCulture);
     }
 
     public static DateTime InitDateTime()
@@ -98,7 +99,7 @@ public class DailyTimeManger : MonoBehaviour
     public void SaveReceiveState(int receiveday)
     {
         PlayerPrefs.SetInt("GetBounsCount", getBonusAlreadyGetCount() + 1);
-        PlayerPrefs.SetString("LastReceiveTime", GetToday().ToString());
+        PlayerPrefs.SetString("LastReceiveTime", GetToday().ToString(CultureInfo.InvariantCulture));
         PlayerPrefs.SetInt("CanreceiveDays", receiveday);
 
     }

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Repeats DailyTimeManger's bonus logic on the same PlayerPrefs keys, so both classes read and
@@ -68,7 +69,7 @@ public class TimeManger : MonoBehaviour
 
     public DateTime GetLastDateTime()
     {
-        return DateTime.Parse(PlayerPrefs.GetString("LastReceiveTime", InitDateTime().ToString()));
+        return DateTime.Parse(PlayerPrefs.GetString("LastReceiveTime", InitDateTime().ToString(CultureInfo.InvariantCulture)), CultureInfo.InvariantCulture);
     }
 
     public static DateTime InitDateTime()
@@ -93,7 +94,7 @@ public class TimeManger : MonoBehaviour
     public void SaveReceiveState(int receiveday)
     {
         PlayerPrefs.SetInt("GetBounsCount", getBonusAlreadyGetCount() + 1);
-        PlayerPrefs.SetString("LastReceiveTime", GetToday().ToString());
+        PlayerPrefs.SetString("LastReceiveTime", GetToday().ToString(CultureInfo.InvariantCulture));
         PlayerPrefs.SetInt("CanreceiveDays", receiveday);
 
     }
@@ -116,17 +117,17 @@ public class TimeManger : MonoBehaviour
     }
 
     /// <summary>
-    /// Stores the finish moment, now plus addtime seconds in UTC, as a culture-formatted string.
+    /// Stores the finish moment, now plus addtime seconds in UTC, as an invariant-culture string.
     /// </summary>
     public void SaveCarRepaireTime(int CarIndex, float addtime)
     {
-        PlayerPrefs.SetString("CarRepaireTime"+ CarIndex, AddTime(addtime).ToString());
+        PlayerPrefs.SetString("CarRepaireTime"+ CarIndex, AddTime(addtime).ToString(CultureInfo.InvariantCulture));
     }
 
     public DateTime GetCarRepaireTime(int CarIndex)
     {
         // A car with no stored time falls back to two days ago, so it reads as already finished.
-        return DateTime.Parse(PlayerPrefs.GetString("CarRepaireTime" + CarIndex, InitDateTime().ToString()));
+        return DateTime.Parse(PlayerPrefs.GetString("CarRepaireTime" + CarIndex, InitDateTime().ToString(CultureInfo.InvariantCulture)), CultureInfo.InvariantCulture);
 
     }
 

@@ -126,7 +126,7 @@ public class X_CarData : MonoBehaviour {
 		
 		// An empty field yields 0 rather than failing to parse.
 		if(TmpStr2!=null && TmpStr2.CompareTo(string.Empty) !=0)
-			return System.Convert.ToSingle(TmpStr2);
+			return System.Convert.ToSingle(TmpStr2, System.Globalization.CultureInfo.InvariantCulture);
 		else
 		return Ret;
 	}
@@ -141,7 +141,7 @@ public class X_CarData : MonoBehaviour {
 	public static int getUpgradeType(int CarId,int AttributeId,int ToLevel)
 	{
 		int Ret = 0;
-		int Index = ToLevel+2;
+		int Index = ((ToLevel+1)*2)+6;
 		
 		if(CarId<0 || CarId >= 29)
 		{

@@ -346,13 +346,13 @@ public class X_GameConfigs : MonoBehaviour {
 	}
 	
     /// <summary>
-    /// Only indexes from 1 to cars.Count - 1 yield a name; any other index returns null. Callers
+    /// Only indexes from 0 to cars.Count - 1 yield a name; any other index returns null. Callers
     /// must handle the null.
     /// </summary>
     public static string GetCarNameByindex(int CarIndex)
     {
         string name=null;
-        if (CarIndex > 0 && CarIndex < X_GameConfigs.instance.cars.Count)
+        if (CarIndex >= 0 && CarIndex < X_GameConfigs.instance.cars.Count)
         {
             name =X_GameConfigs.instance.cars[CarIndex].name;
         }

@@ -112,19 +112,11 @@ public CarGameLogic mGameLogic;
 		{
 		case 0:
 			GameData.SaveMusic(i, 0);
-			// The volume is only reapplied when the saved level is above 9.
-			if (i > 9)
-			{
-				AudioController.SetSoundVolume();
-				
-			}
+			AudioController.SetSoundVolume();
 			break;
 		case 1:
 			GameData.SaveMusic(i, 1);
-			if (i > 9)
-			{
-				AudioController.SetMusicVolume();
-			}
+			AudioController.SetMusicVolume();
 			break;
 		case 2:
 			GameData.SaveSenstive(i, (GameData.IsSensorCtrl==true)?0:1);
@@ -153,16 +145,18 @@ public CarGameLogic mGameLogic;
 	}
 	public void SensorOnClick(){
 		AudioController.playSound (AUDIO_NAME.ButtonPress);
-		// Each steering toggle sets the other two flags to the opposite of the new value. Turning
-		// a mode off therefore turns both other modes on together.
-		GameData.IsSensorCtrl = !GameData.IsSensorCtrl;
+		// Each steering toggle turns its mode on and the other two off. The sensitivity slider is
+		// saved to the old mode's slot first, and RefreshHightLight loads the new mode's.
+		SaveAdjust(2);
+		GameData.IsSensorCtrl = true;
 		GameData.IsSimpleCtrl =!GameData.IsSensorCtrl;
 		GameData.IsButtonCtrl = !GameData.IsSensorCtrl;
 		RefreshHightLight();
 	}
 	public void SimpleOnClick(){
 		AudioController.playSound (AUDIO_NAME.ButtonPress);
-		GameData.IsSimpleCtrl = !GameData.IsSimpleCtrl;
+		SaveAdjust(2);
+		GameData.IsSimpleCtrl = true;
 		GameData.IsButtonCtrl = !GameData.IsSimpleCtrl;
 		GameData.IsSensorCtrl=!GameData.IsSimpleCtrl;
 		RefreshHightLight();
@@ -170,7 +164,8 @@ public CarGameLogic mGameLogic;
 	}
 	public void ButtonControlClick(){
 		AudioController.playSound (AUDIO_NAME.ButtonPress);
-		GameData.IsButtonCtrl = !GameData.IsButtonCtrl;
+		SaveAdjust(2);
+		GameData.IsButtonCtrl = true;
 		GameData.IsSensorCtrl = !GameData.IsButtonCtrl;
 		GameData.IsSimpleCtrl=!GameData.IsButtonCtrl;
 		RefreshHightLight();
@@ -181,6 +176,7 @@ public CarGameLogic mGameLogic;
 		ControlModeHightlight_Sensor.SetActive(GameData.IsSensorCtrl);
 		ControlModeHightlight_simple.SetActive(GameData.IsSimpleCtrl);
 		ControlModeHightlight_button.SetActive(GameData.IsButtonCtrl);
+		AllSlider[2].value = GameData.ReadSenstive((GameData.IsSensorCtrl==true)?0:1) / 256f;
 
 	}
 

@@ -178,7 +178,7 @@ public class X_GameResultUI : UIState
 
 			if(currentLevel < tempReadLevel || (tempReadLevel == CONSTS.EVERY_PASS_LEVEL_COUNT-1 && GameData.ReadLevelGetGrade((GameManager.currentPass + 1) * CONSTS.EVERY_PASS_LEVEL_COUNT - 1) < CONSTS.GRADE_LEVEL))
 			{
-				GameData.SaveLevelGrade(GameManager.currentSelectLevel, gradeLevel);
+				GameData.SaveLevelGrade(GameManager.currentSelectLevel, Mathf.Min(gradeLevel, GameData.ReadLevelGetGrade(GameManager.currentSelectLevel)));
 				SetUnLockPass();
 				((BoxCollider)allButtons[1].GetComponent<BoxCollider>()).enabled = true;
 			}
@@ -226,7 +226,7 @@ public class X_GameResultUI : UIState
 		Repairestate = X_GameData.CarRepairedState[CurrentCarIndex];
 		CarDamageLevel = X_GameData.CarDamagelevel[CurrentCarIndex];
 		// A damage tier of -1 or below means a repair costs 0.
-		NeedCost = X_CarData.getCarDamageLevel(CarDamageLevel) <= -1 ? 0 : X_CarData.BaseRepaireCoinCost[X_CarData.getCarDamageLevel(CarDamageLevel)];
+		NeedCost = X_CarData.getCarDamageLevel(CarDamageLevel) <= -1 ? 0 : (Repairestate ? X_CarData.BaserepaireDiamondeFinishNow : X_CarData.BaseRepaireCoinCost)[X_CarData.getCarDamageLevel(CarDamageLevel)];
 		NeedRepairetime = X_CarData.getCarDamageToRepaireTime(CurrentCarIndex,CarDamageLevel);
 		// Only refreshes the money labels.
 		AddRefreshMoney(true,0);

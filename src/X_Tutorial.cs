@@ -55,7 +55,7 @@ public class X_Tutorial : MonoBehaviour {
 		switch(curState)
 		{
 			// Acc and Brake need no input: once each state's setup has run, the next one is
-			// queued, Brake after 2 s and Over at once.
+			// queued, Brake after 2 s and Over after 3 s, when the brake hint hides.
 			case TutorialState.Acc://加速 
 			if(!StateTranslateOver)
 				break;
@@ -64,7 +64,7 @@ public class X_Tutorial : MonoBehaviour {
 			case TutorialState.Brake://减速
 			if(!StateTranslateOver)
 				break;
-				StartCoroutine(SetCurrentState(TutorialState.Over,0f));break;
+				StartCoroutine(SetCurrentState(TutorialState.Over,3f));break;
 		}
 	}
 	public void MouseProcess()
@@ -374,7 +374,7 @@ public class X_Tutorial : MonoBehaviour {
 				Time.timeScale = 0;
 			break;
 		case TutorialState.Drift_right:
-				RightAniDes.text = tutorialdes[3];
+				RightAniDes.text = tutorialdes[2];
 				RightObjAni.SetActive(true);
 				RightObjShow.SetActive(false);
 				LeftObjAni.SetActive(false);

@@ -111,7 +111,7 @@ public class X_UIInfoDetail : UIBaseWindow
 
 	void EnterAnimation ()
 	{
-		// Rewinding first makes every open and close play the full tween from its start.
+		// Rewinding first makes every open play the full tween from its start.
 		tweenposition.ResetToBeginning ();
 		tweenposition.PlayForward ();
 
@@ -120,7 +120,6 @@ public class X_UIInfoDetail : UIBaseWindow
 
 	void QuitAnimation ()
 	{
-		tweenposition.ResetToBeginning ();
 		tweenposition.PlayReverse ();
 
 	}

@@ -62,18 +62,11 @@ public class X_UISetting : UIBaseWindow
 		{
 		   case 0:
 		       GameData.SaveMusic(value, 0);
-		       // The value is always saved, but the volume is applied only above 9.
-		       if(value > 9)
-		       {
-			       AudioController.SetSoundVolume();
-		       }
+		       AudioController.SetSoundVolume();
 		       break;
 			case 1:
 			   GameData.SaveMusic(value, 1);
-			   if(value > 9)
-			   {
-				   AudioController.SetMusicVolume();
-			   }
+			   AudioController.SetMusicVolume();
 			   break;
 			case 2:
 			   // Sensitivity has one slot per control mode: 0 for sensor control, 1 otherwise.
@@ -96,6 +89,7 @@ public class X_UISetting : UIBaseWindow
 		AllSlider[0].value = GameData.ReadMusic(0)/256f;
 		AllSlider[1].value = GameData.ReadMusic(1)/256f;
 	    AllSlider[2].value = GameData.ReadSenstive(GameData.IsSensorCtrl?0:1)/256f;
+		AllSlider[3].value = GameData.ReadQualitySet()/256f;
 	}
 
 	/// <summary>

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using GameSlyce;
 using UnityEngine;
@@ -161,6 +162,8 @@ public class MenuJobTests : Play
         Do("click BtnRepair");
         Assert.Equal(700, X_GameData.PlayerCoins);
         Assert.True(X_GameData.CarRepairedState[0]);
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        Do("wait 0.1");
         Assert.Equal("Finish now", Label("BtnRepair/label"));
         Assert.Equal("2", Label("RepaireCostLabel"));
         Do("click BtnRepair");
@@ -288,7 +291,9 @@ public class MenuJobTests : Play
         Do("wait 0.5");
         Assert.Equal(1100, X_GameData.PlayerCoins);
         Assert.False(Shown("MainUI/GiftSeven"));
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
         Do("click BtnRight");
+        Assert.Equal("7,35 s", Label("CarValueParent/Value/1"));
         Do("click BtnRight");
         Do("click BtnUnlock");
         Assert.False(Enabled("GiftSeven/BtnReward"));
@@ -296,7 +301,7 @@ public class MenuJobTests : Play
         Do("wait 0.5");
         // Two days on, after day two's reward, comes day three: car 2.
         TimeManger.Instance.SaveReceiveState(1);
-        PlayerPrefs.SetString("LastReceiveTime", TimeManger.InitDateTime().ToString());
+        PlayerPrefs.SetString("LastReceiveTime", TimeManger.InitDateTime().ToString(CultureInfo.InvariantCulture));
         Do("click BtnUnlock");
         Do("click GiftSeven/BtnReward");
         Assert.True(X_GameData.isCarUnlocked[2]);
@@ -341,8 +346,10 @@ public class MenuJobTests : Play
     [Fact]
     public void Settings_SaveTheSlidersOnCloseAndReadThemBackOnOpen()
     {
+        GameData.SaveQualitySet(100);
         Do("click BtnSetting");
         Do("wait 0.5");
+        Do("slide AllSlider/0 0");
         Do("slide AllSlider/1 0.5");
         Do("slide AllSlider/2 0.25");
         Do("click Setting/BtnClose");
@@ -350,6 +357,8 @@ public class MenuJobTests : Play
         Assert.Equal(128, GameData.ReadMusic(1));
         Assert.Equal(64, GameData.ReadSenstive(1));
         Assert.Equal(128 / 255f, AudioController.musicVolume);
+        Assert.Equal(0f, AudioController.soundVolume);
+        Assert.Equal(100, GameData.ReadQualitySet());
         Do("click BtnSetting");
         Assert.Equal(0.5f, GameHost.Find("Setting/AllSlider/1").GetComponent<UISlider>().value);
         Assert.Equal(0.25f, GameHost.Find("Setting/AllSlider/2").GetComponent<UISlider>().value);

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using GameSlyce;
 using UnityEngine;
@@ -13,6 +14,7 @@ using Xunit;
 public abstract class Play : IDisposable
 {
     protected readonly string dataPath = Path.Combine(Path.GetTempPath(), "car-racing-tests", Guid.NewGuid().ToString("N"));
+    readonly CultureInfo culture = CultureInfo.CurrentCulture;
 
     protected Play()
     {
@@ -28,6 +30,7 @@ public abstract class Play : IDisposable
 
     public void Dispose()
     {
+        CultureInfo.CurrentCulture = culture;
         if (Directory.Exists(dataPath)) Directory.Delete(dataPath, true);
     }
 

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -118,7 +119,7 @@ public class TimeRules : Play
         time.SaveReceiveState(6);
         Assert.False(time.CanShowBonus());
         Assert.Equal(0, time.getDailyBonusDay());
-        PlayerPrefs.SetString("LastReceiveTime", TimeManger.GetToday().AddDays(2).ToString());
+        PlayerPrefs.SetString("LastReceiveTime", TimeManger.GetToday().AddDays(2).ToString(CultureInfo.InvariantCulture));
         Assert.Equal(-1, time.getDailyBonusDay());
     }
 

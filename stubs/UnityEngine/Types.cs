@@ -170,6 +170,7 @@ namespace UnityEngine
         public static float Abs(float f) { return Math.Abs(f); }
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Math.Clamp(t, 0f, 1f); }
         public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
+        public static int Min(int a, int b) { return Math.Min(a, b); }
     }
 
     public class Debug
