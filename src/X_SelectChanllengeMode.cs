@@ -128,7 +128,7 @@ public class X_SelectChanllengeMode : UIBaseWindow
                 LockDlg.SetActive(false);
             } else
             {
-                SetMyMsggg("CASH/GEMS SHORTAGE!!!");
+                ShowMessage("CASH/GEMS SHORTAGE!!!");
             }
         }
     }
@@ -141,13 +141,13 @@ public class X_SelectChanllengeMode : UIBaseWindow
             UIManager.GetInstance().ReturnWindow();
         }
 
-        if (sBools)
+        if (MessageShown)
         {
-            sFlost += Time.deltaTime;
-            if (sFlost >= 1)
+            MessageTimer += Time.deltaTime;
+            if (MessageTimer >= 1)
             {
-                sBools = false;
-                sFlost = 0;
+                MessageShown = false;
+                MessageTimer = 0;
             }
         }
     }
@@ -173,26 +173,26 @@ public class X_SelectChanllengeMode : UIBaseWindow
         base.ResetWindow();
     }
 
-    public string Rresult;
-    public float sFlost = 0;
-    public bool sBools = false;
-    public GUIStyle sMyStyle;
+    public string Message;
+    public float MessageTimer = 0;
+    public bool MessageShown = false;
+    public GUIStyle MessageStyle;
     void OnGUI()
     {
-        sMyStyle = new GUIStyle();
-        sMyStyle.normal.textColor = new Color(1.0f, 1.0f, 1.0f);
-        sMyStyle.fontSize = 50;
+        MessageStyle = new GUIStyle();
+        MessageStyle.normal.textColor = new Color(1.0f, 1.0f, 1.0f);
+        MessageStyle.fontSize = 50;
 
-        if (sBools)
+        if (MessageShown)
         {
-            GUI.Label(new Rect(Screen.width / 4, Screen.height / 1.5f, 200, 20), Rresult, sMyStyle);     
+            GUI.Label(new Rect(Screen.width / 4, Screen.height / 1.5f, 200, 20), Message, MessageStyle);     
         }
     }
 
-    public void SetMyMsggg(string msggg)
+    public void ShowMessage(string msg)
     {
-        Rresult = msggg;
-        sBools = true;
+        Message = msg;
+        MessageShown = true;
     }
 
 };

@@ -79,10 +79,10 @@ public class X_UISelectCar : UIBaseWindow
     //==============================================Painting=====================================================================
     public static int selectCarIndex;
     public static int selectCarColorIndex;
-    public string RRRes;
-    public float FFFtimer;
-    public bool BBBot;
-    public GUIStyle MyGUISty;
+    public string Message;
+    public float MessageTimer;
+    public bool MessageShown;
+    public GUIStyle MessageStyle;
 
     public override void InitWindowData()
     {
@@ -353,7 +353,7 @@ public class X_UISelectCar : UIBaseWindow
             }
             else
             {
-                GGGGGShow("CASH/GEMS SHORTAGE!!!");
+                ShowMessage("CASH/GEMS SHORTAGE!!!");
             }
         }
 
@@ -410,7 +410,7 @@ public class X_UISelectCar : UIBaseWindow
                 }
                 else
                 {
-                    GGGGGShow("CASH/GEMS SHORTAGE!!!");
+                    ShowMessage("CASH/GEMS SHORTAGE!!!");
                 }
             }
         }
@@ -433,7 +433,7 @@ public class X_UISelectCar : UIBaseWindow
             }
             else
             {
-                GGGGGShow("CASH/GEMS SHORTAGE!!!");
+                ShowMessage("CASH/GEMS SHORTAGE!!!");
             }
         }
         if (btn == this.BtnFixrightnow)
@@ -767,7 +767,7 @@ public class X_UISelectCar : UIBaseWindow
             }
             else
             {
-                GGGGGShow("CASH/GEMS SHORTAGE!!!");
+                ShowMessage("CASH/GEMS SHORTAGE!!!");
             }
         }
         if (btn == BtnFixrightnow)  
@@ -785,7 +785,7 @@ public class X_UISelectCar : UIBaseWindow
             }
             else
             {
-                GGGGGShow("CASH/GEMS SHORTAGE!!!");
+                ShowMessage("CASH/GEMS SHORTAGE!!!");
             }
         }
     }
@@ -852,7 +852,7 @@ public class X_UISelectCar : UIBaseWindow
             }
             else
             {
-                GGGGGShow("CASH/GEMS SHORTAGE!!!");
+                ShowMessage("CASH/GEMS SHORTAGE!!!");
             }
         }
     }
@@ -974,14 +974,14 @@ public class X_UISelectCar : UIBaseWindow
     #region 测试
     public void OnGUI()
     {
-        // A new style is built on every OnGUI call; the label appears only after GGGGGShow has set
-        // BBBot.
-        MyGUISty = new GUIStyle();
-        MyGUISty.normal.textColor = new Color(1, 1, 1);
-        MyGUISty.fontSize = 50;
-        if (BBBot)
+        // A new style is built on every OnGUI call; the label appears only after ShowMessage has
+        // set MessageShown.
+        MessageStyle = new GUIStyle();
+        MessageStyle.normal.textColor = new Color(1, 1, 1);
+        MessageStyle.fontSize = 50;
+        if (MessageShown)
         {
-            GUI.Label(new Rect(Screen.width / 4, Screen.height / 1.5f, 200, 20), RRRes, MyGUISty);
+            GUI.Label(new Rect(Screen.width / 4, Screen.height / 1.5f, 200, 20), Message, MessageStyle);
         }
     }
     #endregion
@@ -990,10 +990,10 @@ public class X_UISelectCar : UIBaseWindow
     /// Stores the message and turns on the OnGUI label that draws it. Nothing here turns the label
     /// off again.
     /// </summary>
-    public void GGGGGShow(string msgg)
+    public void ShowMessage(string msg)
     {
-        RRRes = msgg;
-        BBBot = true;
+        Message = msg;
+        MessageShown = true;
     }
 
 }
