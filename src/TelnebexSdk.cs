@@ -7,7 +7,7 @@ using System.Collections.Generic;
  {
 	private string capturePath=string.Empty;
 	
-	private static int __score=100; 
+	private static int score=100; 
 	
 	void Awake()
 	{
@@ -91,7 +91,7 @@ using System.Collections.Generic;
 	{
 		// The score doubles on each call, so it grows 100, 200, 400 and so on, and an int
 		// overflows to a negative value after about 24 calls.
-		__score += __score;
+		score += score;
 	}
 	
 	public void ShowAchievement()

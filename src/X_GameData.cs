@@ -150,24 +150,17 @@ public class X_GameData
 
     public static int ReadCoins()
     {
-        int tempCoins = PlayerPrefs.GetInt(X_COINS, 1000);
-        PlayerCoins = tempCoins;
-        return PlayerCoins;
+        return PlayerCoins = PlayerPrefs.GetInt(X_COINS, 1000);
     }
 
     public static int ReadDiamond()
     {
-        int tempDiamond = PlayerPrefs.GetInt(X_DIAMOND, 5);
-        PlayerDiamod = tempDiamond;
-        return PlayerDiamod;
+        return PlayerDiamod = PlayerPrefs.GetInt(X_DIAMOND, 5);
     }
 
     public static int ReadCurrentPlayerCar()
     {
-        int tempcarid = PlayerPrefs.GetInt(X_CURRENT_PLAYERCAR, 0);
-        CurrentPlayerCar = tempcarid;
-        return CurrentPlayerCar;
-
+        return CurrentPlayerCar = PlayerPrefs.GetInt(X_CURRENT_PLAYERCAR, 0);
     }
 
     public static bool ReadIsCarBuy(int CarId)
@@ -179,8 +172,7 @@ public class X_GameData
 
     public static int ReadCarAttributeLevel(int CarId, int Attribute)
     {
-        int tempLevel;
-        return CarAttributeLevel[CarId, Attribute] = tempLevel =PlayerPrefs.GetInt(X_CARATTRIBUTELEVEL[CarId,Attribute],0);
+        return CarAttributeLevel[CarId, Attribute] = PlayerPrefs.GetInt(X_CARATTRIBUTELEVEL[CarId,Attribute],0);
     }
 
     public static int ReadCarColorIndex(int CarId)
@@ -216,18 +208,18 @@ public class X_GameData
     /// </summary>
     public static int ReadBigLevelStar(int biglv)
     {
-        int tempNum = 0;
-        int temp = 0;
+        int starSum = 0;
+        int firstMatch = 0;
         for(int i=0;i<biglv;i++)
         {
-            temp += SigleMatchNum[i];
+            firstMatch += SigleMatchNum[i];
         }
 
         for(int i= 0; i< SigleMatchNum[biglv];i++)
         {
-            tempNum += LevelStarNum[temp+i];
+            starSum += LevelStarNum[firstMatch+i];
         }
-        return tempNum;
+        return starSum;
     }
 
     /// <summary>
@@ -235,18 +227,18 @@ public class X_GameData
     /// </summary>
     public static void ReadAllStarCount()
     {
-        int temp1 = 0;
-        int temp2 = 0;
+        int starSum = 0;
+        int careerCount = 0;
         for(int i=0;i< AllMatchNum;i++)
         {
-            temp1 += LevelStarNum[i];
+            starSum += LevelStarNum[i];
             if(LevelStarNum[i]>0)
             {
-                temp2++;
+                careerCount++;
             }
         }
-        GameStarNum = temp1;
-        GameCareerNum = temp2;
+        GameStarNum = starSum;
+        GameCareerNum = careerCount;
     }
 
     public static int ReadViplevel()
@@ -256,23 +248,17 @@ public class X_GameData
 
     public static String ReadPlayerName()
     {
-        String tempname = PlayerPrefs.GetString(X_PLAYERNAME,"Player");
-        return tempname;
+        return PlayerPrefs.GetString(X_PLAYERNAME,"Player");
     }
 
     public static float ReadTrackUseTime(int MatchIndex)
     {
-        float tempTime = PlayerPrefs.GetFloat(X_TRUCKUSETIME + MatchIndex, 0);
-        TruckUseTimes[MatchIndex] = tempTime;
-        return tempTime;
-
+        return TruckUseTimes[MatchIndex] = PlayerPrefs.GetFloat(X_TRUCKUSETIME + MatchIndex, 0);
     }
 
     public static int ReadLevelStarSum(int MatchIndex)
     {
-        int tempsum = LevelStarNum[MatchIndex] = PlayerPrefs.GetInt(X_LEVELSTARNUM + MatchIndex, 0);
-        LevelStarNum[MatchIndex] = tempsum;
-        return tempsum;
+        return LevelStarNum[MatchIndex] = PlayerPrefs.GetInt(X_LEVELSTARNUM + MatchIndex, 0);
     }
 
     /// <summary>
@@ -320,9 +306,7 @@ public class X_GameData
 
     public static int ReadIntegral()
     {
-        int tempIntegral = PlayerPrefs.GetInt(X_INTEGRAL,0);
-        PlayerIntegral = tempIntegral;
-        return PlayerIntegral;
+        return PlayerIntegral = PlayerPrefs.GetInt(X_INTEGRAL,0);
     }
 
     public static float ReadGrade(int matchIndex)
@@ -403,13 +387,13 @@ public class X_GameData
     /// Every call with true counts toward the car tasks, including repeat calls for a car already
     /// owned.
     /// </summary>
-    public static void SaveIsCarBuy(int CarId, bool temp)
+    public static void SaveIsCarBuy(int CarId, bool bought)
     {
-        isCarUnlocked[CarId] = temp;
+        isCarUnlocked[CarId] = bought;
         PlayerPrefs.SetInt(X_ISCARBUY[CarId], isCarUnlocked[CarId] == true ? 1 : 0);
 
         //任务统计
-        if (temp)
+        if (bought)
         {
             X_GameManager.Instance.updateTask(X_GameConfigs.MissionType.TotalCar, 1);
             X_GameManager.Instance.updateAchieve(X_GameConfigs.MissionType.TotalCar, 1);
@@ -437,9 +421,9 @@ public class X_GameData
         }
     }
 
-    public static void SaveCarColorIndex(int CarId,int tempindex)
+    public static void SaveCarColorIndex(int CarId,int colorIndex)
     {
-        CarColorIndex[CarId] = tempindex;
+        CarColorIndex[CarId] = colorIndex;
         PlayerPrefs.SetInt(X_CARCOLORINDEX[CarId],CarColorIndex[CarId]);
     }
 
@@ -584,8 +568,7 @@ public class X_GameData
         //检查地图星级是否满级
         for (int i=0;i<bigLv;i++)
         {
-            int tmpnum = ReadBigLevelStar(i);
-            bool fullStar = (tmpnum == SigleMatchNum[i] *3);
+            bool fullStar = (ReadBigLevelStar(i) == SigleMatchNum[i] *3);
             if(fullStar)
             {
                 UpdateBigLevelState(i);
@@ -714,7 +697,7 @@ public class X_GameData
     /// </summary>
     public static bool intToBool(int value)
     {
-        return value>0 ? true : false;
+        return value>0;
     }
 
     public static int boolToInt(bool state)

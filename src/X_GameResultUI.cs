@@ -121,12 +121,12 @@ public class X_GameResultUI : UIState
 			if(isCoinStyle)
 			{
 				X_GameData.PlayerCoins += num;
-				X_GameData.SaveCoins((int)X_GameData.PlayerCoins);
+				X_GameData.SaveCoins(X_GameData.PlayerCoins);
 			}
 			else
 			{
 				X_GameData.PlayerDiamod += num;
-				X_GameData.SaveDiamond((int)X_GameData.PlayerDiamod);
+				X_GameData.SaveDiamond(X_GameData.PlayerDiamod);
 			}
 		}
 		CoinsLabel.text = X_GameData.PlayerCoins.ToString();
@@ -180,17 +180,17 @@ public class X_GameResultUI : UIState
 			{
 				GameData.SaveLevelGrade(GameManager.currentSelectLevel, Mathf.Min(gradeLevel, GameData.ReadLevelGetGrade(GameManager.currentSelectLevel)));
 				SetUnLockPass();
-				((BoxCollider)allButtons[1].GetComponent<BoxCollider>()).enabled = true;
+				allButtons[1].GetComponent<BoxCollider>().enabled = true;
 			}
 			else if(gradeLevel > 2)
 			{
-				((BoxCollider)allButtons[1].GetComponent<BoxCollider>()).enabled = false;
+				allButtons[1].GetComponent<BoxCollider>().enabled = false;
 			}
 			else
 			{
 				GameData.SaveLevelGrade(GameManager.currentSelectLevel, gradeLevel);
 				SetUnLockPass();
-				((BoxCollider)allButtons[1].GetComponent<BoxCollider>()).enabled = true;
+				allButtons[1].GetComponent<BoxCollider>().enabled = true;
 				if(currentLevel != CONSTS.EVERY_PASS_LEVEL_COUNT-1)
 				{
 					GameData.SaveLevelUnlock(GameManager.currentPass, tempReadLevel + 1);
@@ -204,16 +204,16 @@ public class X_GameResultUI : UIState
 	{
 		// Points are added up over every level graded below GRADE_LEVEL. Every pass from 1 whose
 		// point threshold is reached gets unlocked, and pass 0 is never checked here.
-		int temp = 0;
+		int points = 0;
 		for(int i = 0; i < CONSTS.LEVEL_COUNT; i++)
 		{
-			int tempGrade = GameData.ReadLevelGetGrade(i);
-			if(tempGrade < CONSTS.GRADE_LEVEL)
-				temp += GameManager.levelCpoints[i][tempGrade];
+			int grade = GameData.ReadLevelGetGrade(i);
+			if(grade < CONSTS.GRADE_LEVEL)
+				points += GameManager.levelCpoints[i][grade];
 		}
 		for(int i = 1; i < CONSTS.PASS_COUNT; i++)
 		{
-			if(temp >= GameManager.needCpoints[i])
+			if(points >= GameManager.needCpoints[i])
 			{
 				GameData.SaveTopicUnlok(i);
 			}

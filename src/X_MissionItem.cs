@@ -27,14 +27,14 @@ public class X_MissionItem : MonoBehaviour {
 		float VIpeffect=0; 
 		if(X_GameData.Viplv > 0)
 		{
-			VIpeffect = X_GameManager.Instance.vipset[(int)X_GameData.Viplv - 1].achievementReward;
+			VIpeffect = X_GameManager.Instance.vipset[X_GameData.Viplv - 1].achievementReward;
 		}
 		X_GameConfigs.MissionSet config = X_GameConfigs.instance.achievements [itemId];
 		if(type == X_UIMission.ContentType.Task)
 		{
 			config=X_GameConfigs.instance.dailyTasks[itemId];
 			if(X_GameData.Viplv > 0)
-				VIpeffect = X_GameManager.Instance.vipset[(int)X_GameData.Viplv - 1].taskReward;
+				VIpeffect = X_GameManager.Instance.vipset[X_GameData.Viplv - 1].taskReward;
 		}
 
 		if (config.reward.priceType == X_GameConfigs.PriceType.Gold) {
@@ -57,13 +57,13 @@ public class X_MissionItem : MonoBehaviour {
 		float VIpeffect=0;
 		if(X_GameData.Viplv > 0)
 		{
-			VIpeffect = X_GameManager.Instance.vipset[(int)X_GameData.Viplv - 1].achievementReward;
+			VIpeffect = X_GameManager.Instance.vipset[X_GameData.Viplv - 1].achievementReward;
 		}
 		X_GameConfigs.MissionSet config = X_GameConfigs.instance.achievements [id];
 		if (type == X_UIMission.ContentType.Task) {
 			config = X_GameConfigs.instance.dailyTasks [id] ;
 			if(X_GameData.Viplv > 0)
-				VIpeffect = X_GameManager.Instance.vipset[(int)X_GameData.Viplv - 1].taskReward;
+				VIpeffect = X_GameManager.Instance.vipset[X_GameData.Viplv - 1].taskReward;
 		}
 
 		X_GameConfigs.MissionType config_type = config.type;

@@ -55,7 +55,6 @@ public class X_SelectChanllengeMode : UIBaseWindow
     void updateShow()
     {
         var config = X_GameConfigs.instance.matchLevels;
-        var l = config.Length;
         bool isUnlock = false;
         for (int i = 0; i < BtnSelectMode.Length; i++)
         {
@@ -119,7 +118,7 @@ public class X_SelectChanllengeMode : UIBaseWindow
             if (X_GameData.PlayerDiamod >= X_GameConfigs.instance.matchLevels[curselectBiglevel].unlockPrice)
             {
                 TelnebexSdkFacade.SendAnalytics("click", "select_unlock_ok");
-                X_GameData.PlayerDiamod -= (int) X_GameConfigs.instance.matchLevels[curselectBiglevel].unlockPrice;
+                X_GameData.PlayerDiamod -= X_GameConfigs.instance.matchLevels[curselectBiglevel].unlockPrice;
                 X_GameData.SaveDiamond(X_GameData.PlayerDiamod);
                 X_UITopBar.Instance.UpdateMoney();
                 X_GameData.SaveBigLvUnlocked(curselectBiglevel, true);

@@ -120,7 +120,7 @@ public class X_Shop : UIBaseWindow
         if(success == 1)
         {
             var i = -1;
-            var temp = 0;
+            var diamonds = 0;
             for(var l = 0; l <PayId.Length;l++)
             {
                 if(id != null && id.Equals(PayId[l]))
@@ -141,32 +141,32 @@ public class X_Shop : UIBaseWindow
                 case 4:
                 case 5:
                     X_GameData.PlayerDiamod += CashToDiamondNum[i];
-                    temp = CashToDiamondNum[i];
+                    diamonds = CashToDiamondNum[i];
                     break;
                 case 6:
                     X_GameData.PlayerDiamod += GiftRewardpart[0];
-                    temp = GiftRewardpart[0];
+                    diamonds = GiftRewardpart[0];
                     break;
                 case 7:
                     X_GameData.PlayerDiamod += GiftRewardpart[1];
-                    temp = GiftRewardpart[1];
+                    diamonds = GiftRewardpart[1];
                     break;
                 case 8:
                     X_GameData.PlayerDiamod += GiftRewardpart[2];
-                    temp = GiftRewardpart[2];
+                    diamonds = GiftRewardpart[2];
                     break;
                 case 9:
                     X_GameData.PlayerDiamod += GiftRewardpart[3];
-                    temp = GiftRewardpart[3];
+                    diamonds = GiftRewardpart[3];
                     break;
                 case 10:
                     X_GameData.PlayerDiamod += GiftRewardpart[4];
-                    temp = GiftRewardpart[4];
+                    diamonds = GiftRewardpart[4];
                     break;
             }
             X_GameData.SaveDiamond(X_GameData.PlayerDiamod);
             X_UITopBar.Instance.UpdateMoney();
-            UIManager.GetInstance().ShowMessageBox(temp.ToString(), true);
+            UIManager.GetInstance().ShowMessageBox(diamonds.ToString(), true);
         }
     }
 

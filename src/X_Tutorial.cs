@@ -424,7 +424,6 @@ public class X_Tutorial : MonoBehaviour {
 		{
 			AnimationState _currState = animation[clipName];
 			bool isPlaying = true;
-			float _startTime = 0f;
 			float _progressTime = 0f;
 			float _timeAtLastFrame = 0f;
 			float _timeAtCurrentFrame = 0f;

@@ -299,7 +299,7 @@ public class X_UISelectCar : UIBaseWindow
     {
         // The checks below are separate ifs, not else-ifs, so every block whose button matches btn
         // runs.
-        AudioController.playSound(global::AUDIO_NAME.ButtonPress);
+        AudioController.playSound(AUDIO_NAME.ButtonPress);
 
         if (btn == this.BtnNext)
         {
@@ -396,11 +396,11 @@ public class X_UISelectCar : UIBaseWindow
                 // VIP level 0 pays full price. Level n uses vipset[n - 1], so the table is indexed
                 // from 0 for level 1. With upgradeFeeOff 0.25 and price 2000 the cost is
                 // (int)(2000 * 0.75) = 1500.
-                float pperder = X_GameData.Viplv <= 0 ? 1 : 1 - X_GameManager.Instance.vipset[X_GameData.Viplv - 1].upgradeFeeOff;
+                float priceRate = X_GameData.Viplv <= 0 ? 1 : 1 - X_GameManager.Instance.vipset[X_GameData.Viplv - 1].upgradeFeeOff;
                 // upgradePrices is indexed by the current level and each entry holds one price per
                 // stat, so stat i at level 2 costs upgradePrices[2].ValueStylePrice[i]. The price
                 // type of that level entry picks coins or gems.
-                int cost = (int)(CurCar.upgradePrices[level].ValueStylePrice[i] * pperder);
+                int cost = (int)(CurCar.upgradePrices[level].ValueStylePrice[i] * priceRate);
                 bool isSuccess = this.AddUpdateMoney(CurCar.upgradePrices[level].priceType == X_GameConfigs.PriceType.Gold, -cost);
                 if (isSuccess)
                 {
@@ -417,8 +417,8 @@ public class X_UISelectCar : UIBaseWindow
         if (btn == this.BtnFullUpgrade)
         {
             TelnebexSdkFacade.SendAnalytics("click", "fullUpgrade");
-            float pperder = X_GameData.Viplv <= 0 ? 1 : 1 - X_GameManager.Instance.vipset[X_GameData.Viplv - 1].upgradeFeeOff;
-            int cost = (int)(CurCar.fullUpgradePrice.price * pperder);
+            float priceRate = X_GameData.Viplv <= 0 ? 1 : 1 - X_GameManager.Instance.vipset[X_GameData.Viplv - 1].upgradeFeeOff;
+            int cost = (int)(CurCar.fullUpgradePrice.price * priceRate);
             bool isSuccess = this.AddUpdateMoney(CurCar.fullUpgradePrice.priceType == X_GameConfigs.PriceType.Gold, -cost);
             if (isSuccess)
             {
@@ -631,8 +631,8 @@ public class X_UISelectCar : UIBaseWindow
                 Items[i].NextValue.text = X_CarData.getCurrentCarValue(CarIndex, i, level + 1).ToString();
 
                 Items[i].UpgradeType.spriteName = CurCar.upgradePrices[level].priceType == X_GameConfigs.PriceType.Gold ? "coin_small" : "diamond_small";
-                float pperder = X_GameData.Viplv <= 0 ? 1 : 1 - X_GameManager.Instance.vipset[X_GameData.Viplv - 1].upgradeFeeOff;
-                int cost = (int)(CurCar.upgradePrices[level].ValueStylePrice[i] * pperder);
+                float priceRate = X_GameData.Viplv <= 0 ? 1 : 1 - X_GameManager.Instance.vipset[X_GameData.Viplv - 1].upgradeFeeOff;
+                int cost = (int)(CurCar.upgradePrices[level].ValueStylePrice[i] * priceRate);
                 Items[i].UpgradePrice.text = cost + "";
             }
         }
@@ -643,8 +643,8 @@ public class X_UISelectCar : UIBaseWindow
         else
         {
             BtnFullUpgrade.SetActive(true);
-            float pp = X_GameData.Viplv <= 0 ? 1 : 1 - X_GameManager.Instance.vipset[X_GameData.Viplv - 1].upgradeFeeOff;
-            FullUpgradePrice.text = ((int)(CurCar.fullUpgradePrice.price * pp)).ToString();
+            float priceRate = X_GameData.Viplv <= 0 ? 1 : 1 - X_GameManager.Instance.vipset[X_GameData.Viplv - 1].upgradeFeeOff;
+            FullUpgradePrice.text = ((int)(CurCar.fullUpgradePrice.price * priceRate)).ToString();
         }
     }
     #endregion
@@ -700,7 +700,7 @@ public class X_UISelectCar : UIBaseWindow
             Repaire_FG.spriteName = "repair_value";
             // The bar assumes a repair takes 200 units of time, so 50 remaining fills (200 - 50) /
             // 200 = 0.75.
-            Repaire_FG.fillAmount = (float)((200 - NeedRepairetime) / 200);
+            Repaire_FG.fillAmount = (200 - NeedRepairetime) / 200;
             Needtime.text = TimeManger.Instance.translate(X_UISelectCar.selectCarIndex);
 
             RepairCostStyle.spriteName = "diamond";
@@ -723,7 +723,7 @@ public class X_UISelectCar : UIBaseWindow
         {
             Needtime.text = TimeManger.Instance.translate(NeedRepairetime);
             Repaire_FG.spriteName = "repair_value";
-            Repaire_FG.fillAmount = (float)((200 - NeedRepairetime) / 200);
+            Repaire_FG.fillAmount = (200 - NeedRepairetime) / 200;
 
             BtnRepair.transform.FindChild("label").GetComponent<UILabel>().text = "Repaire";
             RepairCostStyle.spriteName = "coin";
@@ -795,7 +795,7 @@ public class X_UISelectCar : UIBaseWindow
     #region 车辆选择
     public void LeftAndRightClick(GameObject btn)                        //切换显示车辆 
     {
-        AudioController.playSound(global::AUDIO_NAME.ButtonPress);
+        AudioController.playSound(AUDIO_NAME.ButtonPress);
 
         int preCarIndex;
         if (btn == BtnLeft)
@@ -837,14 +837,14 @@ public class X_UISelectCar : UIBaseWindow
     public void UnlockCarClick(GameObject btn)                           //解锁车辆
     {
         //VIP 减少解锁金额
-        float pperder = X_GameData.Viplv <= 0 ? 1 : 1 - X_GameManager.Instance.vipset[X_GameData.Viplv - 1].carBuyOff;
+        float priceRate = X_GameData.Viplv <= 0 ? 1 : 1 - X_GameManager.Instance.vipset[X_GameData.Viplv - 1].carBuyOff;
         if (CurCar.unlockPrice.priceType == X_GameConfigs.PriceType.Other)
         {
             UIManager.GetInstance().ShowWindow(UIResourceDefine.WindowID.WindowID_GiftSeven);
         }
         else
         {
-            bool isSuccess = AddUpdateMoney(CurCar.unlockPrice.priceType == X_GameConfigs.PriceType.Gold, -(int)(CurCar.unlockPrice.price * pperder));
+            bool isSuccess = AddUpdateMoney(CurCar.unlockPrice.priceType == X_GameConfigs.PriceType.Gold, -(int)(CurCar.unlockPrice.price * priceRate));
             if (isSuccess)
             {
                 X_GameData.SaveIsCarBuy(selectCarIndex, true);
@@ -874,8 +874,8 @@ public class X_UISelectCar : UIBaseWindow
             UnlockCarTypeSprite.spriteName = "diamond";
         }
 
-        float pperder = X_GameData.Viplv <= 0 ? 1 : 1 - X_GameManager.Instance.vipset[X_GameData.Viplv - 1].carBuyOff;
-        UnlockCarPrice.text = ((int)(CurCar.unlockPrice.price * pperder)).ToString();
+        float priceRate = X_GameData.Viplv <= 0 ? 1 : 1 - X_GameManager.Instance.vipset[X_GameData.Viplv - 1].carBuyOff;
+        UnlockCarPrice.text = ((int)(CurCar.unlockPrice.price * priceRate)).ToString();
     }
 
     //车辆出场入场动画

@@ -216,15 +216,15 @@ public class X_UISelectMode : UIBaseWindow
 	private void ItemClick(GameObject itembtn)
 	{
 		AudioController.playSound(AUDIO_NAME.ButtonPress);
-		UIMatchItem temp = (UIMatchItem)itembtn.GetComponent<UIMatchItem>();
-		curItem = temp;
-		MatchIndex = temp.index;
+		UIMatchItem clickedItem = itembtn.GetComponent<UIMatchItem>();
+		curItem = clickedItem;
+		MatchIndex = clickedItem.index;
 		GameManager.CruSubLv = MatchIndex;
 		X_GameData.SaveBigLevelLastSelectsub(GameManager.CurBigLv, MatchIndex);
 		curMatch = X_GameConfigs.instance.matchLevels[GameManager.CurBigLv].matches[MatchIndex];
 		foreach(UIMatchItem item in MatchList)
 		{
-			if(item == temp)
+			if(item == clickedItem)
 			{
 				item.CurrentSprite.gameObject.SetActive(true);
 			}
@@ -233,7 +233,7 @@ public class X_UISelectMode : UIBaseWindow
 				item.CurrentSprite.gameObject.SetActive(false);
 			}
 		}
-		if(temp.UnlockState)
+		if(clickedItem.UnlockState)
 		{
 			BtnRacing.GetComponent<UIButton>().isEnabled = true;
 		}
