@@ -26,7 +26,7 @@ public class X_CarData : MonoBehaviour {
 		// price.
 		int Index = 15;
 		// Valid ids are 0 to 28, matching the 29 cars.
-		if(CarId<0 || CarId >= 29)
+		if(CarId<0 || CarId >= X_GameData.Carnum)
 		{
 			return -1;
 		}
@@ -64,7 +64,7 @@ public class X_CarData : MonoBehaviour {
 	public static int CarUnlockPrice(int CarId)
 	{
 		int Index = 16;
-		if(CarId<0 || CarId >= 29)
+		if(CarId<0 || CarId >= X_GameData.Carnum)
 		{
 			return -1;
 		}
@@ -103,7 +103,7 @@ public class X_CarData : MonoBehaviour {
 		// Level values start at field 2: level 0 reads field 2, level 4 reads field 6.
 		int Index = LevelId+2;
 		
-		if(CarId<0 || CarId >= 29)
+		if(CarId<0 || CarId >= X_GameData.Carnum)
 		{
 			return -1;
 		}
@@ -143,7 +143,7 @@ public class X_CarData : MonoBehaviour {
 		int Ret = 0;
 		int Index = ((ToLevel+1)*2)+6;
 		
-		if(CarId<0 || CarId >= 29)
+		if(CarId<0 || CarId >= X_GameData.Carnum)
 		{
 			return -1;
 		}
@@ -184,7 +184,7 @@ public class X_CarData : MonoBehaviour {
 		// 15.
 		int Index = ((ToLevel+1)*2)+5;
 		
-		if(CarId<0 || CarId >= 29)
+		if(CarId<0 || CarId >= X_GameData.Carnum)
 		{
 			return -1;
 		}
@@ -254,7 +254,7 @@ public class X_CarData : MonoBehaviour {
 	{
 		int Ret = 0;
 		
-		for(int i =0;i<29;i++)
+		for(int i =0;i<X_GameData.Carnum;i++)
 		{
 			if(X_GameData.isCarUnlocked[i])
 				Ret++;

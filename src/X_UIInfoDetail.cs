@@ -99,8 +99,8 @@ public class X_UIInfoDetail : UIBaseWindow
 	public void UpdateInfo ()
 	{
 		PlayerName.text = X_GameData.ReadPlayerName ();
-		// Career and stars are shown against fixed totals of 146 and 438, e.g. "12/146".
-		Career.text = X_GameData.GameCareerNum + "/" + 146;
+		// Career is shown against AllMatchNum (146) and stars against a fixed 438, e.g. "12/146".
+		Career.text = X_GameData.GameCareerNum + "/" + X_GameData.AllMatchNum;
 		Stars.text = X_GameData.GameStarNum + "/" + 438;
 		CarCollect.text = X_CarData.OwnCarNum () + "";
 		Achievement.text = X_GameManager.curCompleteAchieveCount + "/" + X_GameConfigs.instance.achievements.Length;

@@ -592,7 +592,7 @@ public class X_UISelectCar : UIBaseWindow
         X_UISelectCar.selectCarColorIndex = X_GameData.ReadCarColorIndex(CarIndex);
         // The total of 29 is fixed here and in the left/right wrap; they must match the length of
         // the car list.
-        CurrenSelectOrder.text = (CarIndex + 1).ToString() + "/" + 29;
+        CurrenSelectOrder.text = (CarIndex + 1).ToString() + "/" + X_GameData.Carnum;
         CurrenSelectName.text = CurCar.name;
         CurrentCarRange.text = CurCar.carRangeId.ToString();
         CurrentCarValue.text = CurCar.Car_Value.ToString();
@@ -805,7 +805,7 @@ public class X_UISelectCar : UIBaseWindow
             // There are 29 cars (0..28). Stepping left from 0 gives -1 + 29 = 28.
             if (X_UISelectCar.selectCarIndex < 0)
             {
-                X_UISelectCar.selectCarIndex = 29 + X_UISelectCar.selectCarIndex;
+                X_UISelectCar.selectCarIndex = X_GameData.Carnum + X_UISelectCar.selectCarIndex;
             }
             CurCar = X_GameConfigs.instance.cars[X_UISelectCar.selectCarIndex];
             // CurCar must be updated before the coroutine, because RefreshCarShowState reads
@@ -817,9 +817,9 @@ public class X_UISelectCar : UIBaseWindow
             preCarIndex = X_UISelectCar.selectCarIndex;                //记录之前车辆 
             X_UISelectCar.selectCarIndex++;
             // Stepping right from 28 gives 29 - 29 = 0.
-            if (X_UISelectCar.selectCarIndex > 28)
+            if (X_UISelectCar.selectCarIndex > X_GameData.Carnum - 1)
             {
-                X_UISelectCar.selectCarIndex = X_UISelectCar.selectCarIndex - 29;
+                X_UISelectCar.selectCarIndex = X_UISelectCar.selectCarIndex - X_GameData.Carnum;
             }
             CurCar = X_GameConfigs.instance.cars[X_UISelectCar.selectCarIndex];
             StartCoroutine(ShowSelectCar(preCarIndex, true));
