@@ -1,8 +1,8 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>One test a job of the race scene, and the jobs outside the scenes.</summary>
-public class RaceJobTests : Play
+/// <summary>The race scene's windows, and the SDK demo and the car data outside the scenes.</summary>
+public class RaceSceneTests : Play
 {
     [Fact]
     public void Tutorial_StepsThroughByTouchThenShowsTheRaceUiAndIsSavedAsDone()

@@ -4,8 +4,8 @@ using GameSlyce;
 using UnityEngine;
 using Xunit;
 
-/// <summary>One test a job of the menu scene, played through the game host.</summary>
-public class MenuJobTests : Play
+/// <summary>The menu scene's windows, played through the game host.</summary>
+public class MenuSceneTests : Play
 {
     [Fact]
     public void Start_PlaysMenuMusicShowsTheMainWindowAndOneExitPrompt()
