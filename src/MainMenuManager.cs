@@ -14,7 +14,7 @@ public class MainMenuManager : MonoBehaviour
 	/// Index into MenuTotal of the screen Start shows; static, so it keeps its value when the scene
 	/// reloads. Must be within MenuTotal's bounds.
 	/// </summary>
-	public static int MainMenuID = 0;
+	public static int MainMenuID = ST_MENU_COVER;
     void Start () 
 	{
 		AudioController.playSound(AUDIO_NAME.Music_Menu);

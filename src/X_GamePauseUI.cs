@@ -73,9 +73,9 @@ public CarGameLogic mGameLogic;
 			Time.timeScale = 1;
 			// Quick race returns to menu page 2, and any other mode returns to page 3.
 			if(GameManager.ModeType==GameManager.MODETYPE.QUICKRACE)
-				MainMenuManager.MainMenuID=2;
+				MainMenuManager.MainMenuID=MainMenuManager.ST_MENU_QUICK_RACE;
 			else
-				MainMenuManager.MainMenuID=3;
+				MainMenuManager.MainMenuID=MainMenuManager.ST_MENU_CAREER_LEVEL;
 
 			GameManager.nextLoadScence = "X_MainMenu";
 			AudioController.stopAllSounds();
